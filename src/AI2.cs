@@ -58,7 +58,7 @@ public class AI2 : MonoBehaviour{
 
 		// Distance is to the terrain object's origin; within 3 units the parachute is removed once
 		// and running begins.
-		if (Distance < 3 && stopRun == true) {
+		if (Distance < 3 && stopRun == true && parachute) {
 			startshoot = false;
 			stopRun = false;
 			Destroy (parachute.gameObject);

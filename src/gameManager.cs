@@ -162,11 +162,6 @@ public class gameManager : MonoBehaviour
 	public void resumeLevelOnRewardedVideo()
 	{
 		print("rewarded video check");
-		FPSPlayer.instance.hitPoints = FPSPlayer.instance.maximumHitPoints;
-        Time.timeScale = 1.0f;
-        rewardedVideoPanelGM.SetActive(false);
-        minimap.SetActive(true);
-        soundactive=true;
 		if (Advertisement.IsReady("rewardedVideo"))
 		{
 			var options = new ShowOptions {resultCallback=result =>
@@ -188,7 +183,7 @@ public class gameManager : MonoBehaviour
 		else
 		{
 			videonotshowtext.SetActive(true);
-			// timeScale was set to 1 above, so the text hides after 1.3 seconds.
+			// Invoke runs on scaled time, so the text hides 1.3 seconds after time runs again.
 			Invoke("hideTextPanel",1.3f);
 		}
 		

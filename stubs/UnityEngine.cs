@@ -63,9 +63,14 @@ namespace UnityEngine
 		}
 	}
 
+	public class MissingReferenceException : Exception {}
+
 	public class Object 
 	{
 		public string name;
+		internal bool destroyed;
+
+		public static implicit operator bool (Object target) { return target != null && !target.destroyed; }
 
 		public static GameObject Instantiate (GameObject original, Vector3 position, Quaternion rotation) 
 		{
@@ -74,7 +79,7 @@ namespace UnityEngine
 			clone.transform.rotation = rotation;
 			return clone;
 		}
-		// The object leaves the scene; its components still answer until the frame ends in Unity.
+		// The object leaves the scene; its components still answer, but the object itself doesn't.
 		public static void Destroy (GameObject target) 
 		{
 			target.destroyed = true;
@@ -85,10 +90,9 @@ namespace UnityEngine
 	public class GameObject : Object 
 	{
 		bool active = true;
-		internal bool destroyed;
 		List<Component> components = new List<Component> ();
 		public Transform transform { get; }
-		public GameObject gameObject { get { return this; } }
+		public GameObject gameObject { get { return destroyed ? throw new MissingReferenceException () : this; } }
 
 		public GameObject (string name) 
 		{

@@ -105,6 +105,10 @@ public class LevelTests
 		enemy.position = new Vector3 (0, 0, 30);
 		Frames (1);
 		Assert.Equal ("assault_combat_run", clip.clip);
+		// Landed, with the player in range: the parachute isn't reached again.
+		enemy.position = new Vector3 (0, 0, 60);
+		FPSPlayer.instance.transform.position = new Vector3 (0, 0, 50);
+		Frames (2);
 	}
 
 	[Fact]
@@ -157,18 +161,21 @@ public class LevelTests
 
 		level.resumeLevelOnRewardedVideo ();
 		Frames (1);
+		Assert.Equal (0, level.Hslid.value);
+		Assert.True (Shows (level.rewardedVideoPanelGM));
+		Assert.True (Shows (level.videonotshowtext));
+
+		Advertisement.ready = true;
+		level.resumeLevelOnRewardedVideo ();
+		Frames (1);
 		Assert.Equal (200, level.Hslid.value);
 		Assert.False (Shows (level.rewardedVideoPanelGM));
 		Assert.Equal (1, Time.timeScale);
-		Assert.True (Shows (level.videonotshowtext));
+		Banners (false);
 		Frames (74);
 		Assert.True (Shows (level.videonotshowtext));
 		Frames (6);
 		Assert.False (Shows (level.videonotshowtext));
-
-		Advertisement.ready = true;
-		level.resumeLevelOnRewardedVideo ();
-		Banners (false);
 	}
 
 	[Fact]
