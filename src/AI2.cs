@@ -32,7 +32,7 @@ public class AI2 : MonoBehaviour{
 		enHLTH = 100;
 		anim = GetComponent<Animation> ();
 		mator = parachute.GetComponent<Animator> ();
-		PlayANimation ("Idle");
+		PlayAnimation ("Idle");
 		stopShoot = false;
 		stopRun = true;
 		stopIdle = false;
@@ -47,7 +47,7 @@ public class AI2 : MonoBehaviour{
 		Distance = Vector3.Distance (terrain.transform.position, transform.position);
 		pDistance = Vector3.Distance (Player.transform.position, transform.position);
 		if (startshoot == true && pDistance < 50) {
-			PlayANimation ("Shoot");
+			PlayAnimation ("Shoot");
 	
 
 		}
@@ -68,7 +68,7 @@ public class AI2 : MonoBehaviour{
 		if (pDistance < 25 && stopShoot == false ) {
 			startshoot = false;
 			stopRun = true;
-			PlayANimation ("Shoot");
+			PlayAnimation ("Shoot");
 			secondround = true;
 
 		} else if(secondround == true){
@@ -78,7 +78,7 @@ public class AI2 : MonoBehaviour{
 		}
 		if (stopRun == false) {
 			startshoot = false;
-			PlayANimation ("Run");
+			PlayAnimation ("Run");
 			// 5 units per second at any frame rate.
 			transform.position += transform.forward * Time.deltaTime * 5;
 		}
@@ -95,7 +95,7 @@ public class AI2 : MonoBehaviour{
 		}
 	}
 
-	void PlayANimation(string name){
+	void PlayAnimation(string name){
 		if (name == "Idle") {
 			anim.CrossFade ("assault_combat_idle");
 			audio.enabled = false;
