@@ -40,7 +40,7 @@ public class gameManager : MonoBehaviour
 		print ("level number show : " +PlayerPrefs.GetInt("lev") );
 		AdsManager.Instance.hideBanner();  
 	    AdsManager.Instance.hideBanner1();
-        FirebaseAnalytics.LogEvent("jungle_lvl_"+PlayerPrefs.GetInt("lev").ToString()+"_selected");
+        FirebaseAnalytics.LogEvent("jungle_lvl_"+PlayerPrefs.GetInt("lev")+"_selected");
 		runButton.SetActive(true);
 		WAlkButton.SetActive(true);
 
@@ -239,7 +239,7 @@ public class gameManager : MonoBehaviour
         AdsManager.Instance.AdmobUnity();
         AdsManager.Instance.showBanner();
         AdsManager.Instance.showBanner1();
-        FirebaseAnalytics.LogEvent("jungle_lvl_"+PlayerPrefs.GetInt("lev").ToString()+"_lose");
+        FirebaseAnalytics.LogEvent("jungle_lvl_"+PlayerPrefs.GetInt("lev")+"_lose");
 	}
 	void winTime()
 	{
@@ -271,7 +271,7 @@ public class gameManager : MonoBehaviour
         AdsManager.Instance.AdmobUnity();
         AdsManager.Instance.showBanner();
         AdsManager.Instance.showBanner1();
-        FirebaseAnalytics.LogEvent("jungle_lvl_"+PlayerPrefs.GetInt("lev").ToString()+"_win");
+        FirebaseAnalytics.LogEvent("jungle_lvl_"+PlayerPrefs.GetInt("lev")+"_win");
 	}
 	public void Resume()
 	{
